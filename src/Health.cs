@@ -1,4 +1,3 @@
-using Cinemachine.Examples;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each job of the game, played through the example's scenes as a player would.</summary>
+public class Jobs
+{
+    static void Open(int scene)
+    {
+        PlayerPrefs.DeleteAll();
+        Host.Scenes = Scenes.All;
+        Host.Open(scene);
+        Play.Line("");
+    }
+
+    static void Run(params string[] lines)
+    {
+        foreach (var line in lines) Play.Line(line);
+    }
+
+    [Fact]
+    public void MainMenuStartsTheGameAndQuits()
+    {
+        Open(0);
+        Run("Menu.StartGame");
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        Open(0);
+        Run("Menu.QuitGame");
+        Assert.True(Host.Quitted);
+    }
+}

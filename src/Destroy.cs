@@ -54,10 +54,10 @@ public class Destroy : MonoBehaviour
             // changing a list inside its own foreach throws.
             foreach (Destroyable d in destroyables2)
             {
-                // A destroyed entry ends the pass for this frame, not just that item.
+                // A destroyed entry is passed over; the rest of the pass goes on.
                 if (d == null)
                 {
-                    return;
+                    continue;
                 }
                 if (d.canDestroy)
                 {

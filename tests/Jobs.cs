@@ -30,4 +30,18 @@ public class Jobs
         Run("Menu.QuitGame");
         Assert.True(Host.Quitted);
     }
+
+    [Fact]
+    public void HoldingEBreaksEachBreakableEntered()
+    {
+        Open(1);
+        GameObject first = Play.Find("Crate1"), second = Play.Find("Crate2");
+        Run("Player@Crate1");
+        Assert.True(Play.Find("BreakText").activeSelf);
+        Run("E");
+        Assert.True(first == null);
+        Assert.True(Play.Find("Breaker").GetComponent<AudioSource>().isPlaying);
+        Run("", "Player@Crate2", "E");
+        Assert.True(second == null);
+    }
 }

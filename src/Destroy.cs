@@ -14,7 +14,10 @@ public class Destroy : MonoBehaviour
     [SerializeField]AudioSource audioSource;
     public void addDestoryable(Destroyable destroyobj)
     {
-        destroyables.Add(destroyobj);
+        if (!destroyables.Contains(destroyobj))
+        {
+            destroyables.Add(destroyobj);
+        }
     }
     public void RemoveDestoryable(Destroyable destroyobj)
     {
@@ -41,6 +44,7 @@ public class Destroy : MonoBehaviour
         // isPressed is true on every frame the key is held, not just the first.
         if (Keyboard.current.eKey.isPressed)
         {
+            destroyables2.Clear();
             foreach (Destroyable d in destroyables)
             {
                 destroyables2.Add(d);

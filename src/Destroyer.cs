@@ -14,14 +14,13 @@ public class Destroyer : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Once fixed, it leaves TapePlacer's list and both spawner counts drop by one before the
-        // object is removed.
+        // Once fixed, it leaves TapePlacer's list and the spawner's tape count drops by one before
+        // the object is removed; Fix has already lowered boxamount.
         if (fixable.didFix)
         {
             FindObjectOfType<TapePlacer>().removeFixable(GetComponent<Fixable>());
             print("de" + gameObject);
             spawner.tapeamount--;
-            spawner.boxamount--;
             Destroy(gameObject);
         }
     }

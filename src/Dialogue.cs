@@ -73,6 +73,7 @@ public class Dialogue : MonoBehaviour
         {
             index++;
             text.text = string.Empty;
+            StopAllCoroutines();
             StartCoroutine(Type());
         }
         else

@@ -26,6 +26,7 @@ public class Pro1 : MonoBehaviour
             Instantiate(hitFX, gameObject.transform);
             health.DealDamage(damage);
             Destroy(gameObject, 1f);
+            GetComponent<Collider>().enabled = false;
         }
     }
 }

@@ -90,9 +90,10 @@ public class Settings : MonoBehaviour
     {
         if (musicSource == null)
         {
-            AudioSource audio = FindObjectOfType<AudioSource>();
+            GameObject music = GameObject.FindGameObjectWithTag("M");
+            AudioSource audio = music != null ? music.GetComponent<AudioSource>() : null;
             // Only an M-tagged source is taken as the music source.
-            if (audio.CompareTag("M"))
+            if (audio != null)
             {
                 musicSource = audio;
             }

@@ -266,6 +266,7 @@ namespace UnityEngine
             c.Step();
             return c;
         }
+        public void StopAllCoroutines() => Host.running.RemoveAll(c => c.owner == this);
         public static void print(object message) => Debug.Log(message);
     }
 

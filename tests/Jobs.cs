@@ -168,6 +168,8 @@ public class Jobs
     {
         Open(1);
         GameObject first = Find("Crate1"), second = Find("Crate2");
+        Run("E", "E", "E");
+        Assert.Equal(2, Get<Destroy>("Breaker").destroyables2.Count);
         Run("Player@Crate1");
         Assert.True(Find("BreakText").activeSelf);
         Run("E");
@@ -240,9 +242,9 @@ public class Jobs
         Assert.Equal(2, Count("TapeRoll(Clone)"));
         Run("Mouse0", "Shadow.setTapeAmount=1");
         var box = Find("Box(Clone)");
-        Run("Shadow@Box(Clone)", "E", "", "");
+        Run("Shadow@Box(Clone)", "E", "", "", "");
         Assert.True(box == null);
-        Assert.True(Count("Box(Clone)") >= 2);
+        Assert.Equal(2, Count("Box(Clone)"));
     }
 
     [Fact]
@@ -274,8 +276,8 @@ public class Jobs
         Assert.False(Find("PlayerCam").activeSelf);
         Assert.Equal(CursorLockMode.Confined, Cursor.lockState);
         Assert.Equal("W", Text("DialogueText"));
-        Run("wait 1");
-        Assert.Equal("Who is there?", Text("DialogueText"));
+        Run("wait 0.3");
+        Assert.Equal("Who is ", Text("DialogueText"));
         Run("Dialogue.NextLine", "wait 3");
         Assert.Equal("Mend the pipes and the key will show.", Text("DialogueText"));
         Run("Dialogue.NextLine");

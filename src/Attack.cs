@@ -10,11 +10,11 @@ public class Attack : MonoBehaviour
         // Only player1 can fire; Q spawns one projectile at attackPos per press.
         if (playerSwithcer.player1.gameObject.active == true && Input.GetKeyDown(KeyCode.Q))
         {
-            var Rigidbody = Instantiate(projectile, attackPos.position, attackPos.rotation).GetComponent<Rigidbody>();
+            var rigidbody = Instantiate(projectile, attackPos.position, attackPos.rotation).GetComponent<Rigidbody>();
             // Impulses of 32 forward and 8 up throw it in an arc; the projectile prefab needs a
             // Rigidbody.
-            Rigidbody.AddForce(transform.forward * 32, ForceMode.Impulse);
-            Rigidbody.AddForce(transform.up * 8, ForceMode.Impulse);
+            rigidbody.AddForce(transform.forward * 32, ForceMode.Impulse);
+            rigidbody.AddForce(transform.up * 8, ForceMode.Impulse);
         }
     }
 

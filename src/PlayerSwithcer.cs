@@ -100,18 +100,18 @@ public class PlayerSwithcer : MonoBehaviour
         timesinceswitch -= Time.deltaTime;
         if (ppSpeed > 0)
         {
-            lens = volume.m_Profile.GetSetting<UnityEngine.Rendering.PostProcessing.LensDistortion>();
+            lens = volume.m_Profile.GetSetting<LensDistortion>();
             lens.intensity.overrideState = true;
             // A factor of 10 * deltaTime eases toward the target; at 60 fps each frame closes
             // about a sixth of the gap.
-            lens.intensity.value = Mathf.Lerp(lens.intensity.value, 90, 10f * Time.deltaTime); ;
+            lens.intensity.value = Mathf.Lerp(lens.intensity.value, 90, 10f * Time.deltaTime);
             ppSpeed -= Time.deltaTime;
         }
         else  if (ppSpeed <= 0)
         {
-            lens = volume.m_Profile.GetSetting<UnityEngine.Rendering.PostProcessing.LensDistortion>();
+            lens = volume.m_Profile.GetSetting<LensDistortion>();
             lens.intensity.overrideState = true;
-            lens.intensity.value = Mathf.Lerp(lens.intensity.value, 0, 10f * Time.deltaTime); ;
+            lens.intensity.value = Mathf.Lerp(lens.intensity.value, 0, 10f * Time.deltaTime);
             // Held at zero so the rising branch only runs again after a new switch.
             ppSpeed = 0f;
         }
